@@ -14,10 +14,7 @@ namespace DRAVEVIO.Robotics.Taf.Base
 	{
 		public TacAttribute(TacContainerType containerType)
 		{
-			ContainerType = containerType;
 		}
-
-		public TacContainerType ContainerType { get; private set; }
 	}
 
 	/// <summary>
