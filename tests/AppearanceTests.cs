@@ -200,6 +200,7 @@ namespace Tests
 			Assert.Empty(_screen.Controls);
 
 			Assert.Throws<GeneralException>(() => new ProgressWndFlash("Title", "Action").ShowMe(_screen, "Left"));
+			Assert.Empty(_screen.Controls);
 		}
 	}
 }

@@ -57,9 +57,6 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 				{
 					Dcl.TPU.SaveToFlash();
 				} 
-				// The window closes and disposes itself, so it is used once per instance.
-				CloseMe();
-				Dispose();
 			}
 			catch(GeneralException Exp)
 			{
@@ -68,6 +65,12 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			catch(System.Exception exp)
 			{
 				ExceptionHelp.GenerateException(this, "ShowMe", exp);
+			}
+			finally
+			{
+				// The window closes and disposes itself, also when the work fails, so it is used once per instance.
+				CloseMe();
+				Dispose();
 			}
 		}
 
