@@ -45,7 +45,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 		private DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem _miRotate;
 		private TpsResourceManager _tpsRM;
 
-		private int _intialBrightness;
+		private int _initialBrightness;
 		private int _initialContrast;
 		private Display.View _currentRotation;
 		private Display.View _initialRotatation;
@@ -218,7 +218,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 			bool status = false;
 			try
 			{
-				if (   (Display.Brightness != _intialBrightness)
+				if (   (Display.Brightness != _initialBrightness)
 					|| (Display.Contrast   != _initialContrast)
 					|| (rotationHasBeenChanged() == true)
 				   )
@@ -250,7 +250,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 		{
 			try
 			{
-				this._intialBrightness = Display.Brightness;
+				this._initialBrightness = Display.Brightness;
 				this._initialContrast  = Display.Contrast;
 				this._initialRotatation = Display.Rotation;
 				this._currentRotation   = _initialRotatation;
@@ -269,7 +269,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 		{
 			try
 			{
-				Display.Brightness = _intialBrightness;
+				Display.Brightness = _initialBrightness;
 				Display.Contrast   = _initialContrast;
 				Display.Rotation   = _initialRotatation;
 			}
@@ -357,7 +357,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 		{
 			try
 			{
-				this.trackBarBrightness.Value = _intialBrightness;
+				this.trackBarBrightness.Value = _initialBrightness;
 				// On Win64FPI no contrast controls are created, so touching trackBarContrast there
 				// would fail.
 				if(DclBase.Platform != DevicePlatform.Win64FPI)
