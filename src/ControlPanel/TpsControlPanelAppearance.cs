@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 		private int _initialBrightness;
 		private int _initialContrast;
 		private Display.View _currentRotation;
-		private Display.View _initialRotatation;
+		private Display.View _initialRotation;
 
 		/// <summary>
 		/// The order matters: the controls must exist before the initial values are captured and
@@ -66,7 +66,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 				_miFactorySettings.Text = _tpsRM.GetString("VIEWCPA_TXT_FACTORY");
 				// The menu offers the opposite of the current view: Left offers rotate right, any
 				// other view offers rotate left.
-				if(_initialRotatation == Display.View.Left)
+				if(_initialRotation == Display.View.Left)
 				{
 					_miRotate.Text = _tpsRM.GetString("VIEWCPA_TXT_ROTATERIGHT");
 				}
@@ -239,7 +239,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 
 		private bool rotationHasBeenChanged()
 		{
-			return _currentRotation != _initialRotatation;
+			return _currentRotation != _initialRotation;
 		}
 
 		/// <summary>
@@ -252,8 +252,8 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 			{
 				this._initialBrightness = Display.Brightness;
 				this._initialContrast  = Display.Contrast;
-				this._initialRotatation = Display.Rotation;
-				this._currentRotation   = _initialRotatation;
+				this._initialRotation = Display.Rotation;
+				this._currentRotation   = _initialRotation;
 			}
 			catch(GeneralException Exp)
 			{
@@ -271,7 +271,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 			{
 				Display.Brightness = _initialBrightness;
 				Display.Contrast   = _initialContrast;
-				Display.Rotation   = _initialRotatation;
+				Display.Rotation   = _initialRotation;
 			}
 			catch(GeneralException Exp)
 			{
@@ -427,7 +427,7 @@ namespace DRAVEVIO.Robotics.Tps.ControlPanel
 				{
 					// Updating the baseline here keeps a later Cancel from undoing the rotation
 					// just applied.
-					this._initialRotatation = _currentRotation;
+					this._initialRotation = _currentRotation;
 					ProgressWndFlash wndBusy = new ProgressWndFlash(_tpsRM.GetString("VIEWCPA_TXT_TITLE"), _tpsRM.GetString("VIEWCPA_TXT_FLASH"));
 					// Passing null makes the window save to flash rather than rotate; the call
 					// blocks until the save ends.
