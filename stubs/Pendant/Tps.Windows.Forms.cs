@@ -145,9 +145,8 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
 			_commandBar.Controls.Clear();
 			if (Menu != null)
 			{
-				foreach (System.Windows.Forms.MenuItem item in Menu.MenuItems)
+				foreach (System.Windows.Forms.MenuItem menuItem in Menu.MenuItems)
 				{
-					System.Windows.Forms.MenuItem menuItem = item;
 					System.Windows.Forms.Button command = AddCommand(menuItem.Text, string.Empty);
 					command.Click += delegate
 					{
